@@ -102,9 +102,7 @@ public class Snake : MonoBehaviour {
         }
         else if (Counters.x < -7)
         {
-            // Wrapping low goes to 8, not 7, so a wrapped head sits one cell outside the -7..7
-            // range.
-            Counters.x = 8;
+            Counters.x = 7;
         }
         else if (Counters.y > 7)
         {
@@ -112,7 +110,7 @@ public class Snake : MonoBehaviour {
         }
         else if (Counters.y < -7)
         {
-            Counters.y = 8;
+            Counters.y = 7;
         }
         else if (Counters.z > 7)
         {
@@ -120,7 +118,7 @@ public class Snake : MonoBehaviour {
         }
         else if (Counters.z < -7)
         {
-            Counters.z = 8;
+            Counters.z = 7;
         }
 
         // Checked before the new head cube exists, so the head never detects itself.
@@ -151,10 +149,11 @@ public class Snake : MonoBehaviour {
             Destroy(Apple);
             MakeApple();
             bodySize += growthRate;
-            // Rate only changes the field; InvokeRepeating keeps the interval it was started with.
             if (Rate > 0.1f)
             {
                 Rate -= 0.05f;
+                CancelInvoke();
+                InvokeRepeating("SnakeMove", Rate, Rate);
             }
         }
         // Trims one tail cube per tick, so after growth the body lengthens by one per move until
