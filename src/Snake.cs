@@ -15,6 +15,7 @@ public class Snake : MonoBehaviour {
     static public int zAxis = 0;
 
     Vector3 Counters = new Vector3 (0, 0, 0);
+    Vector3 Moved;
     static Vector3 Axes = new Vector3 (xAxis, yAxis, zAxis);
     
 	// Use this for initialization
@@ -29,14 +30,14 @@ public class Snake : MonoBehaviour {
         // Changes direction if different key is pressed
         if (Input.GetKey("up"))
         {
-            if (Axes.y != -1)
+            if (Moved.y != -1)
             {
                 Axes = new Vector3(0, 1, 0);
             }
         }
         else if (Input.GetKey("down"))
         {
-            if (Axes.y != 1)
+            if (Moved.y != 1)
             {
                 Axes = new Vector3(0, -1, 0);
             }
@@ -44,28 +45,28 @@ public class Snake : MonoBehaviour {
         else if (Input.GetKey("left"))
         {
             // Left maps to +x and right to -x; the check blocks reversing straight into the body.
-            if (Axes.x != -1)
+            if (Moved.x != -1)
             {
                 Axes = new Vector3(1, 0, 0);
             }
         }
         else if (Input.GetKey("right"))
         {
-            if (Axes.x != 1)
+            if (Moved.x != 1)
             {
                 Axes = new Vector3(-1, 0, 0);
             }
         }
         else if (Input.GetKey("d"))
         {
-            if (Axes.z != -1)
+            if (Moved.z != -1)
             {
                 Axes = new Vector3(0, 0, 1);
             }
         }
         else if (Input.GetKey("a"))
         {
-            if (Axes.z != 1)
+            if (Moved.z != 1)
             {
                 Axes = new Vector3(0, 0, -1);
             }
@@ -93,6 +94,7 @@ public class Snake : MonoBehaviour {
     {
         // Adds one step along the current axis each tick; the grid runs -7..7 on every axis.
         Counters += Axes;
+        Moved = Axes;
 
         // Only one axis is wrapped per tick, which is enough because Axes moves along a single
         // axis.
@@ -135,13 +137,6 @@ public class Snake : MonoBehaviour {
             EndStuff ();
         }
 
-        GameObject SnakeHead;
-        //Set Snake Head Location
-        SnakeHead = GameObject.CreatePrimitive(PrimitiveType.Cube);
-        SnakeHead.transform.position = Counters;
-        body.AddFirst(SnakeHead);
-
-
         //If the snake head hits the apple
         if (Detects(Counters) == 1)
         {
@@ -156,6 +151,12 @@ public class Snake : MonoBehaviour {
                 InvokeRepeating("SnakeMove", Rate, Rate);
             }
         }
+
+        GameObject SnakeHead;
+        //Set Snake Head Location
+        SnakeHead = GameObject.CreatePrimitive(PrimitiveType.Cube);
+        SnakeHead.transform.position = Counters;
+        body.AddFirst(SnakeHead);
         // Trims one tail cube per tick, so after growth the body lengthens by one per move until
         // it reaches bodySize.
         if (body.Count > bodySize)

@@ -9,19 +9,13 @@ public class SnakeTests {
 
     Snake snake;
 
-    // The first snake turns the direction off x, so that "left" starts the second on +x
-    public SnakeTests () {
-        Play ("up");
-        Play ("left");
-        snake = GameObject.Find ("Snake").GetComponent<Snake> ();
-    }
-
     // Builds the level as the start does and runs its first frame
-    static void Play (string key) {
+    public SnakeTests () {
         GameObject.scene.Clear ();
         Application.loader = Program.Build;
         Program.Build ("Snake");
-        Tick (key);
+        Tick ("left");
+        snake = GameObject.Find ("Snake").GetComponent<Snake> ();
     }
 
     static void Tick (params string[] keys) {
@@ -52,6 +46,11 @@ public class SnakeTests {
             Tick (key);
             Assert.Equal (before + new Vector3 (x, y, z), Head ());
         }
+        Vector3 at = Head ();
+        Input.held = new () { "left" };
+        Time.Step (0.02f);
+        Tick ("d");
+        Assert.Equal (at + new Vector3 (1, 0, 0), Head ());
     }
 
     [Fact]
