@@ -128,9 +128,7 @@ public class Snake : MonoBehaviour {
         {
             CancelInvoke();
             print ("Game Over");
-            GameObject stopMusic;
-            stopMusic = GameObject.Find ("Main Camera");
-            stopMusic.audio.Stop ();
+            GameObject.Find ("Main Camera").audio.Stop ();
             // Blocks the main thread for five seconds, freezing rendering and input until the
             // credits load.
             Thread.Sleep (5000);
